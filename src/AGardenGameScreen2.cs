@@ -259,9 +259,9 @@ namespace BeldaRel
                 MySpritePosition.Y = ScreenManager.GraphicsDevice.Viewport.Height * 1 - MySprite.Height;
 
             spriteBatch.Begin();
-            // Origin equals position, so the picture's top left sits at the screen corner and it
-            // is scaled to three quarters of its size.
-            spriteBatch.Draw(ebookTexture1, new Vector2(275, 200), null, Color.White, 0f, new Vector2(275,200), 0.75f, SpriteEffects.None, 0f);
+            // The picture's top left sits at the screen corner and it is scaled to three quarters
+            // of its size.
+            spriteBatch.Draw(ebookTexture1, Vector2.Zero, null, Color.White, 0f, Vector2.Zero, 0.75f, SpriteEffects.None, 0f);
             // Drawn after the background so the plant appears on top.
             spriteBatch.Draw(MySprite, MySpritePosition, Color.White);
                      

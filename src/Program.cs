@@ -1,0 +1,11 @@
+namespace BeldaRel
+{
+    static class Program
+    {
+        static void Main()
+        {
+            using (BeldaRelGame game = new BeldaRelGame())
+                game.Run();
+        }
+    }
+}
