@@ -48,9 +48,6 @@ namespace BeldaRel
         /// </summary>
         public override void HandleInput(InputState input)
         {
-            if (input == null)
-                throw new ArgumentNullException("input");
-
             int playerIndex = (int)ControllingPlayer.Value;
 
             bool gamePadDisconnected = !input.CurrentGamePadStates[playerIndex].IsConnected &&

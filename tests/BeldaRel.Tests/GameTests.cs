@@ -23,8 +23,12 @@ namespace BeldaRel.Tests
             return Top;
         }
 
-        static void FrameUntilMainMenu()
+        /// <summary>
+        /// Checks that the loading screen is on top, and waits until it has put back the main menu.
+        /// </summary>
+        static void BackToTheMainMenu()
         {
+            Assert.IsType<LoadingScreen>(Top);
             FrameUntil(() => Screens.GetScreens().Select(s => s.GetType()).SequenceEqual(new[] { typeof(BackgroundScreen), typeof(MainMenuScreen) }));
         }
 
@@ -104,14 +108,12 @@ namespace BeldaRel.Tests
             Assert.Equal("PICT0004_BKGD3", Picture(Top));
 
             Tap("start");
-            Assert.IsType<LoadingScreen>(Top);
-            FrameUntilMainMenu();
+            BackToTheMainMenu();
 
             Open(0);
             Pad.Unplug();
             Frame();
-            Assert.IsType<LoadingScreen>(Top);
-            FrameUntilMainMenu();
+            BackToTheMainMenu();
         });
 
         [Fact]
@@ -131,8 +133,7 @@ namespace BeldaRel.Tests
 
             Pad.Unplug();
             Frame();
-            Assert.IsType<LoadingScreen>(Top);
-            FrameUntilMainMenu();
+            BackToTheMainMenu();
         });
 
         [Fact]
@@ -149,7 +150,7 @@ namespace BeldaRel.Tests
             Assert.Equal("Empire3", Picture(Top));
 
             Tap(Keys.Escape);
-            FrameUntilMainMenu();
+            BackToTheMainMenu();
         });
     }
 }
