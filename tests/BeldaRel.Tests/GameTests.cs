@@ -40,7 +40,7 @@ namespace BeldaRel.Tests
         [Fact]
         public void StartsOnTheBackgroundAndTheMainMenu() => Run(() =>
         {
-            Assert.IsType<BackgroundScreen>(StartScreens[0]);
+            Assert.Equal(new[] { typeof(BackgroundScreen), typeof(MainMenuScreen) }, StartScreens.Select(s => s.GetType()));
             Assert.Equal(new[] { "Garden Pot Game (D-Pad; 'A' x2 only)", "A Desert Journey ('A' x3)", "Map of Glomundia",
                                  "A Fantastic Empire (40 sec./page)", "Map of Obvifen", "Exit" },
                          Field<System.Collections.Generic.List<MenuEntry>>(StartScreens[1], "menuEntries").Select(e => e.Text));
