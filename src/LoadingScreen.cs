@@ -39,8 +39,6 @@ namespace BeldaRel
 
                 foreach (GameScreen screen in screensToLoad)
                     ScreenManager.AddScreen(screen, ControllingPlayer);
-
-                ScreenManager.Game.ResetElapsedTime();
             }
         }
 

@@ -30,7 +30,7 @@ namespace BeldaRel
         /// </summary>
         public readonly ConcurrentQueue<string> Commands = new ConcurrentQueue<string>();
 
-        readonly Dictionary<int, long> releaseTimes = new Dictionary<int, long>();
+        readonly Dictionary<string, long> releaseTimes = new Dictionary<string, long>();
         int deviceIndex = -1;
         IntPtr joystick;
 
@@ -88,16 +88,16 @@ namespace BeldaRel
                 else if (Buttons.ContainsKey(words[0]))
                 {
                     Press(words[0], true);
-                    releaseTimes[Buttons[words[0]]] = now + (words.Length > 1 ? long.Parse(words[1]) : 100);
+                    releaseTimes[words[0]] = now + (words.Length > 1 ? long.Parse(words[1]) : 100);
                 }
                 else
                     Console.WriteLine("unknown: " + line);
             }
 
-            foreach (KeyValuePair<int, long> release in releaseTimes.Where(r => r.Value <= now).ToList())
+            foreach (string button in releaseTimes.Where(r => r.Value <= now).Select(r => r.Key).ToList())
             {
-                SDL_JoystickSetVirtualButton(joystick, release.Key, 0);
-                releaseTimes.Remove(release.Key);
+                Press(button, false);
+                releaseTimes.Remove(button);
             }
         }
     }
