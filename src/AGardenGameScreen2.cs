@@ -201,23 +201,23 @@ namespace BeldaRel
 
                     MySpritePosition.X += 1;
 
-                // A is read as held, not newly pressed, so each frame it stays down adds another
-                // next page; this screen stays underneath and is not removed.
-                if (GamePad.GetState(PlayerIndex.One).Buttons.A == ButtonState.Pressed)
+                // A counts only when newly pressed, so a press still down from the page before
+                // turns no page; this screen stays underneath and is not removed.
+                if (input.IsNewButtonPress(Buttons.A, PlayerIndex.One, out _))
 
                     this.ScreenManager.AddScreen(new AGardenGameScreen3(), PlayerIndex.One);
 
                 // The next page is given the pad that pressed A as its controlling player, so its
                 // own pause and unplug checks follow that pad.
-                if (GamePad.GetState(PlayerIndex.Two).Buttons.A == ButtonState.Pressed)
+                if (input.IsNewButtonPress(Buttons.A, PlayerIndex.Two, out _))
 
                     this.ScreenManager.AddScreen(new AGardenGameScreen3(), PlayerIndex.Two);
 
-                if (GamePad.GetState(PlayerIndex.Three).Buttons.A == ButtonState.Pressed)
+                if (input.IsNewButtonPress(Buttons.A, PlayerIndex.Three, out _))
 
                     this.ScreenManager.AddScreen(new AGardenGameScreen3(), PlayerIndex.Three);
 
-                if (GamePad.GetState(PlayerIndex.Four).Buttons.A == ButtonState.Pressed)
+                if (input.IsNewButtonPress(Buttons.A, PlayerIndex.Four, out _))
 
                     this.ScreenManager.AddScreen(new AGardenGameScreen3(), PlayerIndex.Four);
             }

@@ -99,8 +99,12 @@ namespace BeldaRel.Tests
         [Fact]
         public void GardenATurnsThePagesForThatPadAndStartOrUnplugLeaves() => Run(() =>
         {
-            Open(0);
+            // A chooses the garden and is still down when the first page starts; the next press is
+            // still down when the second page starts. Neither turns one page more.
+            Pad.Press("a", true);
+            FrameUntil(() => Top is AGardenGameScreen);
             Tap("a");
+            Tap("a", 3);
             Assert.IsType<AGardenGameScreen2>(Top);
             Assert.Equal(PlayerIndex.One, Top.ControllingPlayer);
             Tap("a");
@@ -120,10 +124,7 @@ namespace BeldaRel.Tests
         public void DesertATurnsOnePageAPressUpToTheFourthAndUnplugLeaves() => Run(() =>
         {
             Open(1);
-            Pad.Press("a", true);
-            Frame(3);
-            Pad.Press("a", false);
-            Frame();
+            Tap("a", 3);
             Assert.Equal("Mustumia2", Picture(Top));
             Tap("a");
             Tap("a");

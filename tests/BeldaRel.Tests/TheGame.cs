@@ -125,10 +125,10 @@ namespace BeldaRel.Tests
             Frame();
         }
 
-        public static void Tap(string button)
+        public static void Tap(string button, int frames = 1)
         {
             Pad.Press(button, true);
-            Frame();
+            Frame(frames);
             Pad.Press(button, false);
             Frame();
         }
