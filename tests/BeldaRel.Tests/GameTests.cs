@@ -61,8 +61,8 @@ namespace BeldaRel.Tests
         [InlineData(0, typeof(AGardenGameScreen), "PICT0003_GRDBKGD")]
         [InlineData(1, typeof(MustumiaScreen), "Mustumia1")]
         [InlineData(2, typeof(GameplayScreen), "MapOfGlomundia")]
-        [InlineData(3, typeof(GameplayScreenX), "Empire1")]
-        [InlineData(4, typeof(GameplayScreen20), "MapOfObvifen")]
+        [InlineData(3, typeof(EmpireScreen), "Empire1")]
+        [InlineData(4, typeof(MapOfObvifenScreen), "MapOfObvifen")]
         public void SelectOpensTheEntrysScreen(int entry, System.Type screenType, string picture) => Run(() =>
         {
             GameScreen screen = Open(entry);

@@ -3,9 +3,9 @@ namespace BeldaRel
     /// <summary>
     /// "Map of Obvifen".
     /// </summary>
-    class GameplayScreen20 : GameplayScreen
+    class MapOfObvifenScreen : GameplayScreen
     {
-        public GameplayScreen20()
+        public MapOfObvifenScreen()
             : base("MapOfObvifen")
         {
         }

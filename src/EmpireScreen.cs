@@ -7,19 +7,19 @@ namespace BeldaRel
     /// "A Fantastic Empire": a book of three pages, each shown for 40 seconds of game time while
     /// it is active before the next is put on top; the last stays until the player leaves.
     /// </summary>
-    class GameplayScreenX : GameplayScreen
+    class EmpireScreen : GameplayScreen
     {
         const int LastPage = 3;
         static readonly TimeSpan PageTime = TimeSpan.FromSeconds(40);
         int page;
         TimeSpan shownTime;
 
-        public GameplayScreenX()
+        public EmpireScreen()
             : this(1)
         {
         }
 
-        GameplayScreenX(int page)
+        EmpireScreen(int page)
             : base("Empire" + page)
         {
             this.page = page;
@@ -35,7 +35,7 @@ namespace BeldaRel
 
             shownTime += gameTime.ElapsedGameTime;
             if (shownTime >= PageTime)
-                ScreenManager.AddScreen(new GameplayScreenX(page + 1), ControllingPlayer);
+                ScreenManager.AddScreen(new EmpireScreen(page + 1), ControllingPlayer);
         }
     }
 }
