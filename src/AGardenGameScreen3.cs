@@ -117,8 +117,6 @@ namespace BeldaRel
             // Look up inputs for the active player profile.
             int playerIndex = (int)ControllingPlayer.Value;
 
-            // Unused below; movement reads the pads directly instead of this per-player state.
-            KeyboardState keyboardState = input.CurrentKeyboardStates[playerIndex];
             GamePadState gamePadState = input.CurrentGamePadStates[playerIndex];
 
             // The player goes back to the main menu either if the pause button is
@@ -213,12 +211,6 @@ namespace BeldaRel
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
 
-            Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
-
-            Vector2 ebookTextPosition = new Vector2(0, 0);
-            Vector2 ebookTextPosition1 = new Vector2(0, 0);
-
-               
             // The low edges are only nudged one pixel per frame toward 30, so the sprite creeps
             // back rather than snapping, and a held pad press can still hold it below 30.
             if (MySpritePosition.X < viewport.X + 30)
@@ -231,12 +223,12 @@ namespace BeldaRel
             // than the viewport would be pushed to a negative X.
             if (MySpritePosition.X >= ScreenManager.GraphicsDevice.Viewport.Width - MySprite.Width)
 
-                MySpritePosition.X = ScreenManager.GraphicsDevice.Viewport.Width * 1 - MySprite.Width;
+                MySpritePosition.X = ScreenManager.GraphicsDevice.Viewport.Width - MySprite.Width;
 
 
             if (MySpritePosition.Y >= ScreenManager.GraphicsDevice.Viewport.Height - MySprite.Height)
 
-                MySpritePosition.Y = ScreenManager.GraphicsDevice.Viewport.Height * 1 - MySprite.Height;
+                MySpritePosition.Y = ScreenManager.GraphicsDevice.Viewport.Height - MySprite.Height;
 
             spriteBatch.Begin();
             // The picture's top left sits at the screen corner and it is scaled to three quarters
